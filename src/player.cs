@@ -64,7 +64,7 @@ public class player : MonoBehaviour
         for (i = 0; i > -level - 4; i -= .5f)
         {
             // Random.Range excludes its max, so levels up to 20 use prefab 0-1, up to 50 use 0-2,
-            // and up to 100 use all four.
+            // and all above use all four.
             if (level <= 20)
             {
                 temp1 = Instantiate(prefab[Random.Range(0, 2)]);
@@ -75,7 +75,7 @@ public class player : MonoBehaviour
                 temp1 = Instantiate(prefab[Random.Range(0, 3)]);
             }
 
-            if(level > 50 && level <= 100)
+            if(level > 50)
             {
                 temp1 = Instantiate(prefab[Random.Range(0, 4)]);
             }

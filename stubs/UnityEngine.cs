@@ -23,8 +23,7 @@ namespace UnityEngine
             copy.components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList();
             copy.components.ForEach(c => c.gameObject = copy);
             copy.transform.children = new List<Transform>();
-            copy.transform.holder = parent;
-            copy.transform.siblings.Add(copy.transform);
+            copy.transform.parent = parent;
             original.transform.children.ForEach(child => Copy(child.gameObject, copy.transform));
             return copy;
         }

@@ -26,7 +26,7 @@ public class levelSelect : MonoBehaviour
         }
         
 
-        for (int i = 51; i < allLevels.Length; i++)
+        for (int i = 0; i < allLevels.Length; i++)
         {
             
             if (PlayerPrefs.GetInt("level") >= i)

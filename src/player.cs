@@ -199,9 +199,9 @@ public class player : MonoBehaviour
             temp = Instantiate(winParticle);
             temp.transform.position = new Vector3(0, collision.transform.position.y + 2, 0);
             temp.transform.eulerAngles = new Vector3(-90, 0, 0);
-            // This stores the next 0-based level to play, which Start reads when no level was
+            // This keeps the furthest 0-based level to play, which Start reads when no level was
             // picked.
-            PlayerPrefs.SetInt("level", level + 1);
+            PlayerPrefs.SetInt("level", System.Math.Max(level + 1, PlayerPrefs.GetInt("level")));
             restart();
             Destroy(transform.GetChild(0).gameObject);
         }

@@ -19,10 +19,10 @@ public class GameTests
     [Fact]
     public void LevelSelectNamesButtonsAndLocksLevelsPastTheSavedOne()
     {
-        Assert.EndsWith("locked\nscene 1, saved level 60\n", Play("load 1;click 62", 60));
+        Assert.EndsWith("locked\nscene 1, saved level 10\n", Play("load 1;click 12", 10));
         var buttons = Object.FindObjectOfType<levelSelect>().allLevels;
         Assert.Equal(Enumerable.Range(1, 200).Select(n => n + ""), buttons.Select(b => b.name));
-        Assert.Equal(61, buttons.Count(b => b.interactable));
+        Assert.Equal(11, buttons.Count(b => b.interactable));
     }
 
     [Fact]
@@ -50,7 +50,9 @@ public class GameTests
     [Fact]
     public void FinishShowsCompleteAndSavesTheNextLevel()
     {
-        Assert.Matches("saved level 1, .*, COMPLETE\n$", Play("load 2;down" + string.Concat(Enumerable.Repeat(";hit enemy", 8)) + ";hit Finish"));
+        string win = ";down" + string.Concat(Enumerable.Repeat(";hit enemy", 8)) + ";hit Finish";
+        Assert.Matches("saved level 1, .*, COMPLETE\n$", Play("load 2" + win));
+        Assert.Matches("saved level 3, .*, COMPLETE\n$", Play("load 1;click 1" + win, 3));
     }
 
     [Fact]

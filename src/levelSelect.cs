@@ -22,7 +22,7 @@ public class levelSelect : MonoBehaviour
         for (int i = 0; i < 200; i++)
         {
             transform.GetChild(i).name = (i + 1).ToString();
-            transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
+            transform.GetChild(i).GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
         }
         
 

@@ -86,13 +86,13 @@ public class player : MonoBehaviour
             // Each 0.5 step down turns the ring 4 more degrees, twisting the tower.
             temp1.transform.eulerAngles = new Vector3(0, i * 8, 0);
             // Parenting to the rotator makes every ring spin with the tower.
-            temp1.transform.parent = FindObjectOfType<rotator>().gameObject.transform;
+            temp1.transform.parent = FindObjectOfType<rotator>().transform;
         }
 
         temp = Instantiate(finish);
         temp.transform.position = new Vector3(0, i, 0);
         temp.transform.eulerAngles = new Vector3(0, 0, 0);
-        temp.transform.parent = FindObjectOfType<rotator>().gameObject.transform;
+        temp.transform.parent = FindObjectOfType<rotator>().transform;
     }
 
     void Update()
